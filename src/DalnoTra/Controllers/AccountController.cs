@@ -217,7 +217,8 @@ namespace DalnoTra.Controllers
                     UserId = _userDetail.UserId,
                     UserTypeId = _userDetail.UserTypeId,
                     Country = _userDetail.Country,
-                    Zip= _userDetail.Zip
+                    Zip= _userDetail.Zip,
+                    UserUnder = Session["UserId"].ToString()
                     
                 };
                 isregister = _userOps.UserRegistration((new ZennotorInterface.Database()), _user);

@@ -1,5 +1,5 @@
-using SafewayInterface;
-using SafewayInterface.Models;
+using ZennotorInterface;
+using ZennotorInterface.Models;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

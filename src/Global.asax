@@ -1,0 +1,1 @@
+<%@ Application Inherits="DalnoTra.MvcApplication" Language="C#" %>
