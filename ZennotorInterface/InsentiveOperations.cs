@@ -8,7 +8,7 @@ namespace ZennotorInterface
         public List<InsentiveDetails> GetInsentiveDetails(Database db, bool isActive)
         {
             return db.Query<InsentiveDetails>("SELECT i.*, t.UserType, t.ShortName, t.FullName, t.Description "
-                + "FROM Insentives i JOIN UserTypes t ON t.Id = i.UserTypeId WHERE i.IsActive = @p0", isActive);
+                + "FROM Insentives i JOIN UserTypes t ON t.Id = i.UserTypeId WHERE i.IsActive = @p0 ORDER BY i.InsentiveId", isActive);
         }
 
         /// <summary>Adds the incentive when its InsentiveId is 0, else updates it; gives its id.</summary>

@@ -7,7 +7,7 @@ namespace ZennotorInterface
     {
         public List<Products> GetProducts(Database db, bool isActive, bool isDeleted)
         {
-            return db.Query<Products>("SELECT * FROM Products WHERE IsActive = @p0 AND IsDeleted = @p1", isActive, isDeleted);
+            return db.Query<Products>("SELECT * FROM Products WHERE IsActive = @p0 AND IsDeleted = @p1 ORDER BY ProductId", isActive, isDeleted);
         }
 
         /// <summary>Adds the product when its ProductId is 0, else updates it; gives its id.</summary>
