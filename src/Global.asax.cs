@@ -9,7 +9,6 @@ namespace DalnoTra
         protected void Application_Start()
         {
             log4net.Config.BasicConfigurator.Configure();
-            RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
             RouteTable.Routes.MapRoute("Errors", "Errors/{StatusCode}", new { controller = "Errors", action = "Index" });
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Home", action = "Index", id = UrlParameter.Optional });
         }
