@@ -75,7 +75,7 @@ namespace DalnoTra.Tests
         public string Register(int userTypeId, string firstName = "Client")
         {
             string email = Guid.NewGuid().ToString("N") + "@example.com";
-            Assert("Registration Done.", Text("Account/Register", "FirstName", firstName, "Email", email, "Password", "secret", "UserTypeId", userTypeId.ToString()));
+            Xunit.Assert.Contains("Registration Done.", Text("Account/Register", "FirstName", firstName, "Email", email, "Password", "secret", "UserTypeId", userTypeId.ToString()));
             return email;
         }
 
@@ -83,7 +83,7 @@ namespace DalnoTra.Tests
         public int NewUserType()
         {
             string name = "Type " + Guid.NewGuid().ToString("N");
-            Assert("User Type Saved Successfully", Text("Account/ManageUserType", "UserTypeName", "T", "FullName", name, "IsActive", "true"));
+            Xunit.Assert.Contains("User Type Saved Successfully", Text("Account/ManageUserType", "UserTypeName", "T", "FullName", name, "IsActive", "true"));
             return (int)GetJson("UserTypes/GetUserTypes")["Options"].Single(o => (string)o["DisplayText"] == name)["Value"];
         }
 
@@ -98,11 +98,6 @@ namespace DalnoTra.Tests
         {
             int count = (int)GetJson("Products/GetProducts?jtStartIndex=0&jtPageSize=0")["TotalRecordCount"];
             return GetJson("Products/GetProducts?jtStartIndex=" + (count - 1) + "&jtPageSize=1")["Records"].Single();
-        }
-
-        private static void Assert(string expected, string page)
-        {
-            Xunit.Assert.Contains(expected, page);
         }
     }
 }
