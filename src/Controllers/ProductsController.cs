@@ -46,6 +46,10 @@ namespace DalnoTra.Controllers
         [HttpPost]
         public ActionResult CreateProduct(Products products)
         {
+            if (Equals(Session["UserId"], null))
+            {
+                return RedirectToAction("Login", "Account");
+            }
             Database.Server = System.Configuration.ConfigurationManager.AppSettings["Server"].ToString();
             Database.DatabaseName = System.Configuration.ConfigurationManager.AppSettings["DataBase"].ToString();
             Database.UserId = System.Configuration.ConfigurationManager.AppSettings["UserId"].ToString();
@@ -66,6 +70,10 @@ namespace DalnoTra.Controllers
         [HttpPost]
         public ActionResult EditProduct(Products products)
         {
+            if (Equals(Session["UserId"], null))
+            {
+                return RedirectToAction("Login", "Account");
+            }
             Database.Server = System.Configuration.ConfigurationManager.AppSettings["Server"].ToString();
             Database.DatabaseName = System.Configuration.ConfigurationManager.AppSettings["DataBase"].ToString();
             Database.UserId = System.Configuration.ConfigurationManager.AppSettings["UserId"].ToString();

@@ -28,18 +28,25 @@ namespace DalnoTra.Tests
             {
                 if (cookie.Name == "uid" || cookie.Name == "pwd")
                 {
+                    Assert.True(cookie.HttpOnly);
                     browser.Cookies.Add(cookie);
                 }
             }
             Assert.Equal(HttpStatusCode.Redirect, browser.Get("Account/Login").StatusCode);
+            Assert.True(browser.Cookies.GetCookies(Site.Root)["pwd"].HttpOnly);
             Assert.Contains("</a> ADMIN</nav>", browser.Page("Home/Index"));
+            Assert.Equal("/Sales/Index", new Site().Post("Account/Login?RedirectUrl=/Sales/Index", "UserId", "ADMIN", "Password", "admin123").Headers.Location.OriginalString);
+            Assert.Equal("/", new Site().Post("Account/Login?RedirectUrl=http://example.com/", "UserId", "ADMIN", "Password", "admin123").Headers.Location.OriginalString);
+            Assert.Equal("/", new Site().Post("Account/Login?RedirectUrl=http://example.com/", "UserId", "ADMIN", "Password", "admin123", "RememberMe", "true").Headers.Location.OriginalString);
         }
 
         [Fact]
         public void OnlyASignedInAdminRegistersAUserWhoThenSignsInWithTheirEmail()
         {
             var admin = Site.Admin();
-            var agent = Site.SignIn(admin.Register(admin.NewUserType()), "secret");
+            string email = admin.Register(admin.NewUserType());
+            var agent = Site.SignIn(email, "secret");
+            Assert.DoesNotContain("Registration Done.", admin.Text("Account/Register", "FirstName", "X", "Email", email, "Password", "p", "UserTypeId", "1"));
             string refused = agent.Text("Account/Register", "FirstName", "X", "Email", "x@example.com", "Password", "p", "UserTypeId", "1");
             Assert.DoesNotContain("Registration Done.", refused);
             Assert.DoesNotContain("<option", refused);
@@ -65,6 +72,10 @@ namespace DalnoTra.Tests
             Assert.Equal((int)product["ProductId"], (int)edited["ProductId"]);
             Assert.Equal(name + " edited", (string)edited["ProductName"]);
             Assert.Equal(3.75m, (decimal)edited["CurrentUnit"]);
+            var anonymous = new Site();
+            anonymous.NewProduct(name + " anonymous", "1");
+            anonymous.Post("Products/EditProduct", "ProductId", (string)product["ProductId"], "ProductName", name + " anonymous", "CurrentUnit", "1", "IsActive", "true");
+            Assert.Equal(name + " edited", (string)admin.LastProduct()["ProductName"]);
         }
 
         [Fact]

@@ -49,8 +49,8 @@ namespace DalnoTra.Controllers
                 }
                 if (isvalidate)
                 {
-                    HttpCookie _useridCookie = new HttpCookie("uid",_userId);
-                    HttpCookie _passkeyCookie = new HttpCookie("pwd",_password);
+                    HttpCookie _useridCookie = new HttpCookie("uid",_userId) { HttpOnly = true, Secure = Request.IsSecureConnection };
+                    HttpCookie _passkeyCookie = new HttpCookie("pwd",_password) { HttpOnly = true, Secure = Request.IsSecureConnection };
                     _useridCookie.Expires = DateTime.UtcNow.AddMonths(3);
                     _passkeyCookie.Expires = DateTime.UtcNow.AddMonths(3);
                     HttpContext.Response.Cookies.Add(_useridCookie);
@@ -94,7 +94,7 @@ namespace DalnoTra.Controllers
                 Session["UserType"] = dt.Rows[0]["UserType"].ToString().ToLower();
                 if (!_userDetail.RememberMe)
                 {
-                    if(!Object.Equals(Request.QueryString["RedirectUrl"],null))
+                    if(Url.IsLocalUrl(Request.QueryString["RedirectUrl"]))
                     {
                         return Redirect(Request.QueryString["RedirectUrl"]);
                     }
@@ -102,13 +102,13 @@ namespace DalnoTra.Controllers
                 }
                 else
                 {
-                    HttpCookie _useridCookie = new HttpCookie("uid", dt.Rows[0]["UserId"].ToString());
-                    HttpCookie _passkeyCookie = new HttpCookie("pwd", Convert.ToBase64String(encryptPassword));
+                    HttpCookie _useridCookie = new HttpCookie("uid", dt.Rows[0]["UserId"].ToString()) { HttpOnly = true, Secure = Request.IsSecureConnection };
+                    HttpCookie _passkeyCookie = new HttpCookie("pwd", Convert.ToBase64String(encryptPassword)) { HttpOnly = true, Secure = Request.IsSecureConnection };
                     _useridCookie.Expires = DateTime.UtcNow.AddMonths(3);
                     _passkeyCookie.Expires = DateTime.UtcNow.AddMonths(3);
                     HttpContext.Response.Cookies.Add(_useridCookie);
                     HttpContext.Response.Cookies.Add(_passkeyCookie);
-                    if (!Object.Equals(Request.QueryString["RedirectUrl"], null))
+                    if (Url.IsLocalUrl(Request.QueryString["RedirectUrl"]))
                     {
                         return Redirect(Request.QueryString["RedirectUrl"]);
                     }
