@@ -26,7 +26,7 @@ namespace ZennotorInterface
             return true;
         }
 
-        public DataTable GetPaymentyHistory(Database db, string userId)
+        public DataTable GetPaymentHistory(Database db, string userId)
         {
             return db.Query("SELECT id, IsPaymentDone, MinDate, MaxDate, PaymentDate FROM Payments WHERE UserId = @p0 ORDER BY id", userId);
         }

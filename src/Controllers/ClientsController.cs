@@ -62,38 +62,38 @@ namespace DalnoTra.Controllers
                     Database DB = new Database();
 
                     UserOperations UD = new UserOperations();
-                    ZennotorInterface.Models.ClientDetails csr = new ZennotorInterface.Models.ClientDetails();
+                    ZennotorInterface.Models.ClientDetails client = new ZennotorInterface.Models.ClientDetails();
 
-                    csr = UD.GetClientDetailByUserId(DB, UserId);
+                    client = UD.GetClientDetailByUserId(DB, UserId);
 
                     DalnoTra.Models.ClientDetails clientdetail = new DalnoTra.Models.ClientDetails
                     {
-                        City = csr.City,
-                        Country = csr.Country,
-                        CreatedDate = csr.CreatedDate,
-                        DateOfJoining = csr.DateOfJoining,
-                        Description = csr.Description,
-                        Email = csr.Email,
-                        FirstName = csr.FirstName,
-                        FullName = csr.FullName,
-                        HasClients = csr.HasClients,
-                        Id = csr.Id,
-                        IsActive = csr.IsActive,
-                        IsDeleted = csr.IsDeleted,
-                        IsVarified = csr.IsVarified,
-                        LastModified = csr.LastModified,
-                        LastName = csr.LastName,
-                        Mobile = csr.Mobile,
-                        Password = csr.Password,
-                        PhoneNumber = csr.PhoneNumber,
-                        ShortName = csr.ShortName,
-                        State = csr.State,
-                        TotalClients = csr.TotalClients,
-                        UserId = csr.UserId,
-                        UserType = csr.UserType,
-                        UserTypeId = csr.UserTypeId,
-                        UserUnder = csr.UserUnder,
-                        Zip = csr.Zip,
+                        City = client.City,
+                        Country = client.Country,
+                        CreatedDate = client.CreatedDate,
+                        DateOfJoining = client.DateOfJoining,
+                        Description = client.Description,
+                        Email = client.Email,
+                        FirstName = client.FirstName,
+                        FullName = client.FullName,
+                        HasClients = client.HasClients,
+                        Id = client.Id,
+                        IsActive = client.IsActive,
+                        IsDeleted = client.IsDeleted,
+                        IsVarified = client.IsVarified,
+                        LastModified = client.LastModified,
+                        LastName = client.LastName,
+                        Mobile = client.Mobile,
+                        Password = client.Password,
+                        PhoneNumber = client.PhoneNumber,
+                        ShortName = client.ShortName,
+                        State = client.State,
+                        TotalClients = client.TotalClients,
+                        UserId = client.UserId,
+                        UserType = client.UserType,
+                        UserTypeId = client.UserTypeId,
+                        UserUnder = client.UserUnder,
+                        Zip = client.Zip,
                     };
                     return View(clientdetail);
                 }

@@ -100,7 +100,7 @@ namespace DalnoTra.Controllers
 
             ZennotorInterface.Database DB = new ZennotorInterface.Database();
 
-            ZennotorInterface.Models.InsentiveDetails Insentives1 = new ZennotorInterface.Models.InsentiveDetails()
+            ZennotorInterface.Models.InsentiveDetails InsentiveModel = new ZennotorInterface.Models.InsentiveDetails()
             {
                 AllounceType = Insentives.AllounceType,
                 UserTypeId = Insentives.UserTypeId,               
@@ -111,7 +111,7 @@ namespace DalnoTra.Controllers
                 Days = Insentives.Days
             };
 
-            int ret = new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, Insentives1);
+            int ret = new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, InsentiveModel);
 
             return RedirectToAction("GetInsentive");
         }

@@ -54,11 +54,11 @@ namespace DalnoTra.Controllers
             DateTime MaxDate = DateTime.Parse(PaymentDetails.MaxDate.Value);
             string UserId = PaymentDetails.UserId.Value;
             var Allowances = PaymentDetails.AllowanceData;
-            List<PaymentInformation> Allowanced = new List<PaymentInformation>();
+            List<PaymentInformation> PaidAllowances = new List<PaymentInformation>();
             for (int y = 0; y < Allowances.Count; y++)
             {
                 //Adding all paid allowances to the list
-                Allowanced.Add(new PaymentInformation
+                PaidAllowances.Add(new PaymentInformation
                 {
                     Allowance = Convert.ToDecimal(Allowances[y].Allowance.Value),
                     AllowanceType = Convert.ToString(Allowances[y].AllowanceType.Value),
@@ -73,7 +73,7 @@ namespace DalnoTra.Controllers
             Database.Password = ConfigurationManager.AppSettings["Password"].ToString();
             Database database = new Database();
             PaymentOperations operations = new PaymentOperations();
-            bool IsDone = operations.Pay(database, MinDate, MaxDate, Allowanced, UserId);
+            bool IsDone = operations.Pay(database, MinDate, MaxDate, PaidAllowances, UserId);
 
             return Json(IsDone, JsonRequestBehavior.DenyGet);
         }
@@ -94,7 +94,7 @@ namespace DalnoTra.Controllers
             Database database = new Database();
             PaymentOperations operations = new PaymentOperations();
             DataTable History = new DataTable();
-            History = operations.GetPaymentyHistory(database, UserId);
+            History = operations.GetPaymentHistory(database, UserId);
             List<Models.PaymentHistory> histories = new List<Models.PaymentHistory>();
             foreach (DataRow item in History.Rows)
             {
