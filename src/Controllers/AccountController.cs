@@ -36,12 +36,7 @@ namespace DalnoTra.Controllers
                 System.Data.DataTable dt = new System.Data.DataTable();
                 try
                 {
-                    ZennotorInterface.Models.UserDetails _user = new ZennotorInterface.Models.UserDetails()
-                    {
-                        UserId = _userId,
-                        Password = _password
-                    };
-                    dt = _userOps.UserLogin(new ZennotorInterface.Database(), _user.UserId, _user.Password, out isvalidate);
+                    dt = _userOps.UserLogin(new ZennotorInterface.Database(), _userId, _password, out isvalidate);
                 }
                 catch (Exception ex)
                 {
@@ -76,12 +71,7 @@ namespace DalnoTra.Controllers
             byte[] encryptPassword = TripleDES_Encryption.Encryption(_userDetail.Password, _userDetail.UserId);
             try
             {
-                ZennotorInterface.Models.UserDetails _user = new ZennotorInterface.Models.UserDetails()
-                {
-                    UserId = _userDetail.UserId,
-                    Password = Convert.ToBase64String(encryptPassword)
-                };
-                dt = _userOps.UserLogin(new ZennotorInterface.Database(), _user.UserId, _user.Password, out isvalidate);
+                dt = _userOps.UserLogin(new ZennotorInterface.Database(), _userDetail.UserId, Convert.ToBase64String(encryptPassword), out isvalidate);
             }
             catch (Exception ex)
             {
@@ -145,7 +135,7 @@ namespace DalnoTra.Controllers
                     Description = _userType.Description,
                     IsActive = _userType.IsActive
                 };
-                issaved=userTypeOps.SaveUserTypes((new ZennotorInterface.Database()),_userTypes);
+                issaved=userTypeOps.SaveUserTypes(new ZennotorInterface.Database(),_userTypes);
             }
             catch (Exception ex)
             {
@@ -167,8 +157,7 @@ namespace DalnoTra.Controllers
             ZennotorInterface.UserTypeOperations userTypeOps = new ZennotorInterface.UserTypeOperations();
             try
             {
-                List<ZennotorInterface.Models.UserTypes> _userType = new List<ZennotorInterface.Models.UserTypes>();
-                _userType = userTypeOps.GetUserTypes(new ZennotorInterface.Database());
+                List<ZennotorInterface.Models.UserTypes> _userType = userTypeOps.GetUserTypes(new ZennotorInterface.Database());
                 ViewBag.UserTypes = _userType.Select(x => new UserType
                 {
                     Id = x.Id,
@@ -221,7 +210,7 @@ namespace DalnoTra.Controllers
                     UserUnder = Session["UserId"].ToString()
                     
                 };
-                isregister = _userOps.UserRegistration((new ZennotorInterface.Database()), _user);
+                isregister = _userOps.UserRegistration(new ZennotorInterface.Database(), _user);
             }
             catch(Exception ex)
             {
@@ -234,8 +223,7 @@ namespace DalnoTra.Controllers
              ZennotorInterface.UserTypeOperations userTypeOps = new ZennotorInterface.UserTypeOperations();
             try
             {
-                List<ZennotorInterface.Models.UserTypes> _userType = new List<ZennotorInterface.Models.UserTypes>();
-                _userType = userTypeOps.GetUserTypes(new ZennotorInterface.Database());
+                List<ZennotorInterface.Models.UserTypes> _userType = userTypeOps.GetUserTypes(new ZennotorInterface.Database());
                 ViewBag.UserTypes = _userType.Select(x => new UserType { Id = x.Id, FullName = x.FullName }).ToList();
             }
             catch(Exception ex)

@@ -62,9 +62,7 @@ namespace DalnoTra.Controllers
                     Database DB = new Database();
 
                     UserOperations UD = new UserOperations();
-                    ZennotorInterface.Models.ClientDetails client = new ZennotorInterface.Models.ClientDetails();
-
-                    client = UD.GetClientDetailByUserId(DB, UserId);
+                    ZennotorInterface.Models.ClientDetails client = UD.GetClientDetailByUserId(DB, UserId);
 
                     DalnoTra.Models.ClientDetails clientdetail = new DalnoTra.Models.ClientDetails
                     {

@@ -27,11 +27,9 @@ namespace DalnoTra.Controllers
 
             ZennotorInterface.Database DB = new ZennotorInterface.Database();
 
-            List<App_InsentiveDetails> Insentives = new List<App_InsentiveDetails>();
-
             List<ZennotorInterface.Models.InsentiveDetails> Insentive = new ZennotorInterface.InsentiveOperations().GetInsentiveDetails(DB, true);
 
-            Insentives = Insentive.Select(x => new App_InsentiveDetails()
+            List<App_InsentiveDetails> Insentives = Insentive.Select(x => new App_InsentiveDetails()
             {
                 InsentiveId = x.InsentiveId,
                 UserTypeId = x.UserTypeId,
@@ -85,7 +83,7 @@ namespace DalnoTra.Controllers
                 Days = Days
             };
 
-            int ret = new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, Insentives);
+            new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, Insentives);
 
             return RedirectToAction("GetInsentive");
 
@@ -111,7 +109,7 @@ namespace DalnoTra.Controllers
                 Days = Insentives.Days
             };
 
-            int ret = new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, InsentiveModel);
+            new ZennotorInterface.InsentiveOperations().SaveInsentiveDetails(DB, InsentiveModel);
 
             return RedirectToAction("GetInsentive");
         }

@@ -38,9 +38,8 @@ namespace DalnoTra.Controllers
             Database.Password = ConfigurationManager.AppSettings["Password"].ToString();
             Database database = new Database();
             PaymentOperations operations = new PaymentOperations();
-            List<PaymentInformation> Payments = new List<PaymentInformation>();
             //Getting Payments and allowance data
-            Payments = operations.GetPaymentInformations(database, UserId, MaxDate, MinDate);
+            List<PaymentInformation> Payments = operations.GetPaymentInformations(database, UserId, MaxDate, MinDate);
 
 
             return Json(new { PaymentInformations = Payments }, JsonRequestBehavior.DenyGet);
@@ -93,8 +92,7 @@ namespace DalnoTra.Controllers
             Database.Password = ConfigurationManager.AppSettings["Password"].ToString();
             Database database = new Database();
             PaymentOperations operations = new PaymentOperations();
-            DataTable History = new DataTable();
-            History = operations.GetPaymentHistory(database, UserId);
+            DataTable History = operations.GetPaymentHistory(database, UserId);
             List<Models.PaymentHistory> histories = new List<Models.PaymentHistory>();
             foreach (DataRow item in History.Rows)
             {
@@ -119,8 +117,7 @@ namespace DalnoTra.Controllers
             Database.UserId = ConfigurationManager.AppSettings["UserId"].ToString();
             Database.Password = ConfigurationManager.AppSettings["Password"].ToString();
             Database database = new Database();
-            DataTable Details = new DataTable();
-            Details = new PaymentOperations().GetPaymentHistoryDetails(database, PaymentId.ToString());
+            DataTable Details = new PaymentOperations().GetPaymentHistoryDetails(database, PaymentId.ToString());
             List<Models.PaymentHistoryDetails> histories = new List<Models.PaymentHistoryDetails>();
             foreach (DataRow item in Details.Rows)
             {

@@ -22,9 +22,8 @@ namespace DalnoTra.Controllers
             Database.UserId = System.Configuration.ConfigurationManager.AppSettings["UserId"].ToString();
             Database.Password = System.Configuration.ConfigurationManager.AppSettings["Password"].ToString();
             Database dataBase = new Database();
-            List<Products> newProductsList = new List<Products>();
             var products = new ProductOperations().GetProducts(dataBase, true, false);
-            newProductsList = products.Select(x => new DalnoTra.Models.Products
+            List<Products> newProductsList = products.Select(x => new DalnoTra.Models.Products
             {
                 CreatedDate = x.CreatedDate,
                 CurrentUnit = x.CurrentUnit,

@@ -44,7 +44,7 @@ namespace DalnoTra.Controllers
             {
                 return Json("login", JsonRequestBehavior.AllowGet);
             }
-            List<productsJson> pd = Newtonsoft.Json.JsonConvert.DeserializeObject(Products, typeof(List<productsJson>)) as List<productsJson>;
+            List<productsJson> pd = Newtonsoft.Json.JsonConvert.DeserializeObject<List<productsJson>>(Products);
             Database.Server = System.Configuration.ConfigurationManager.AppSettings["Server"].ToString();
             Database.DatabaseName = System.Configuration.ConfigurationManager.AppSettings["DataBase"].ToString();
             Database.UserId = System.Configuration.ConfigurationManager.AppSettings["UserId"].ToString();
